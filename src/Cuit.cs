@@ -2,7 +2,7 @@ using System;
 
 namespace Jalsazo {
 	/// <summary>
-	/// Holds tax-ID constants and helpers; the helpers currently return their input as is.
+	/// Holds tax-ID constants and helpers; cuitSinGuiones removes the hyphens of a CUIT.
 	/// </summary>
 	class Cuit	{
     /* caracteristicas: 
@@ -29,8 +29,8 @@ namespace Jalsazo {
 		}
 
 		public static String cuitSinGuiones(String cuit) {
-			// Returns the input unchanged, so IDs are printed exactly as the caller stored them.
-			return cuit;
+			// Returns the CUIT without its hyphens: "20-12345678-3" gives "20123456783".
+			return cuit.Replace("-", "");
 		}
 	}
 }

@@ -179,6 +179,7 @@ namespace Jalsazo {
 			
 			/* cierre del documento pdf */
 			document.Close();
+			stream.Close();
       
 			string pdfName = getPDFName(form, form.getPathTmp() + @"\formulario.tmp");
 			/* se genera el pdf en el directorio definido y se borra el temporal */
@@ -195,7 +196,7 @@ namespace Jalsazo {
 			foreach(FileDetails fileDetail in listaArchivos){
 				// The embedded name is the original file name, while the annotation description is
 				// the file's MD5.
-				PdfFileSpecification fs =  PdfFileSpecification.FileEmbedded(writer, null, fileDetail.FileName, getBytesFromFile(fileDetail), -1);
+				PdfFileSpecification fs =  PdfFileSpecification.FileEmbedded(writer, fileDetail.FilePath, fileDetail.FileName, getBytesFromFile(fileDetail), -1);
 				hash = md5Generator.getMD5(fileDetail.FilePath); 
 				writer.AddFileAttachment(hash, fs);
 			}
@@ -216,10 +217,16 @@ namespace Jalsazo {
 			return "F" + form.getNroFormulario() + "." + form.getDestinacion().ToUpper() + ".F" + form.getCodigoFamiliaAdj() + "." + new MD5Generator().getMD5(absolutePath) + ".pdf";
 		}
 
+		private static iTextSharp.text.Image getImage(System.Drawing.Bitmap bitmap, System.Drawing.Imaging.ImageFormat format) {
+			MemoryStream memoryStream = new MemoryStream();
+			bitmap.Save(memoryStream, format);
+			return iTextSharp.text.Image.GetInstance(memoryStream.ToArray());
+		}
+
 		private static void printHeader(iTextSharp.text.Document document, BaseFont bf) {
 			// Placed through document.Add, so it sits at the flowing top margin above the absolute
 			// header text.
-			iTextSharp.text.Image logoImg 		= iTextSharp.text.Image.GetInstance(Jalsazo.Properties.Resources.logoPRIDAZO, System.Drawing.Imaging.ImageFormat.Jpeg); 
+			iTextSharp.text.Image logoImg 		= getImage(Jalsazo.Properties.Resources.logoPRIDAZO, System.Drawing.Imaging.ImageFormat.Jpeg); 
 				logoImg.ScaleToFit(230, 130);
 				document.Add(logoImg);
 		  /* contenido Header */
@@ -269,7 +276,7 @@ namespace Jalsazo {
 				alertBody.Alignment = Element.ALIGN_JUSTIFIED;
 			PdfPCell cell1 = new iTextSharp.text.pdf.PdfPCell (alertBody);
 			cell1.Border = PdfPCell.NO_BORDER;
-			iTextSharp.text.Image image = iTextSharp.text.Image.GetInstance(Jalsazo.Properties.Resources.signo_advertencia, System.Drawing.Imaging.ImageFormat.Jpeg); 
+			iTextSharp.text.Image image = getImage(Jalsazo.Properties.Resources.signo_advertencia, System.Drawing.Imaging.ImageFormat.Jpeg); 
 				image.ScaleToFit(15f, 15f);
 			PdfPCell cell2 = new PdfPCell(image);
 				cell2.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
