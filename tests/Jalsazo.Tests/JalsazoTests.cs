@@ -76,7 +76,7 @@ namespace Jalsazo.Tests {
 			for (int i = 1; i < embebidos.Size; i += 2) {
 				PdfDictionary spec = embebidos.GetAsDict(i);
 				byte[] datos = PdfReader.GetStreamBytes((PrStream)PdfReader.GetPdfObject(spec.GetAsDict(PdfName.EF).Get(PdfName.F)));
-				Assert.Equal(spec.GetAsString(PdfName.Desc).ToString(), md5(datos));
+				Assert.Equal(md5(datos), spec.GetAsString(PdfName.Desc).ToString());
 				leidos[md5(datos)] = spec.GetAsString(PdfName.F).ToString();
 			}
 			Assert.Equal(adjuntos, leidos);
