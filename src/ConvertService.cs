@@ -32,9 +32,6 @@ namespace Jalsazo {
                 /* agrega el contenido jpg al documento pdf */
                 documentPdf.Add(jpg);
             }
-            catch (DocumentException) { }
-            catch (IOException) { }
-            catch (System.Exception ) { }
             finally
             {
                 /* cierre del documento */

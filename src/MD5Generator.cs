@@ -31,7 +31,7 @@ namespace Jalsazo {
         } 
 
         public String getMD5(string AbsolutePath) {
-          Stream fs = new FileStream(AbsolutePath, FileMode.Open);
+          Stream fs = new FileStream(AbsolutePath, FileMode.Open, FileAccess.Read);
           long longfilesize = fs.Length;
           // The whole file is read into memory; files over int.MaxValue bytes overflow the cast.
           byte[] filecontents = new byte[(int)longfilesize];
@@ -44,7 +44,7 @@ namespace Jalsazo {
         }
 
         public String getMD5(FileDetails archivo) {
-          Stream fs = new FileStream(archivo.FilePath, FileMode.Open);
+          Stream fs = new FileStream(archivo.FilePath, FileMode.Open, FileAccess.Read);
           long longfilesize = fs.Length;
           byte[] filecontents = new byte[(int)longfilesize];
           fs.Read(filecontents, 0, (int)longfilesize);

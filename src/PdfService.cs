@@ -67,119 +67,127 @@ namespace Jalsazo {
 			/* creacion del archivo pdf */
 			Stream stream =  new FileStream(form.getPathTmp() + @"\formulario.tmp", FileMode.Create);
 			iTextSharp.text.Document document = new iTextSharp.text.Document();
-			// inicializo la instancia del pdf con el documento
-			writer = PdfWriter.GetInstance(document, stream);
-			// apertura del documento pdf
-			document.Open();
-			/* Creamos la fuente normal y negrita  a usar en el pdf*/
-			BaseFont bf = BaseFont.CreateFont(BaseFont.HELVETICA, BaseFont.CP1252, false);
-			BaseFont boldBfs = BaseFont.CreateFont(BaseFont.HELVETICA_BOLD, BaseFont.CP1252, false);			
-			/* asignamos el evento de escritura al escritor del pdf*/
-			cb = writer.DirectContent;
-			// Each label and value pair shares a row; the pre-increment moves to the next row
-			// before the label is printed.
-			int rowText = 0;
-			/* llamada para escribir la seccion header del pdf */
-			printHeader(document, bf);
-			/* llamado para escritura del motivo */
-			printText("MOTIVO: ",TEXT_SANGRIA, rowText, boldBfs);
-			printText(form.getMotivoRectificacion(),TEXT_FIEL_SANGRIA, rowText, bf);
-			/* llamado para escritura del cuit del declarante */
-			printText("CUIT DEL DECLARANTE: ",TEXT_SANGRIA, ++rowText, boldBfs);
-			printText(Cuit.cuitSinGuiones(form.getCuitDeclarante()),TEXT_FIEL_SANGRIA, rowText, bf);
-			/* llamado para escritura del cuit importador o exportador */
-			printText("CUIT IMPORTADOR / EXPORTADOR: ",TEXT_SANGRIA, ++rowText, boldBfs);
-			printText(Cuit.cuitSinGuiones(form.getCuitImportadorExportador()),TEXT_FIEL_SANGRIA, rowText, bf);
-			/* llamado para escritura de la destinacion */
-			printText("DESTINACION: ",TEXT_SANGRIA, ++rowText, boldBfs);
-			// Destination must be non-null; ToUpper throws otherwise.
-			printText(form.getDestinacion().ToUpper(),TEXT_FIEL_SANGRIA, rowText, bf);
-			/* llamado para escritura del tipo de documentacion */
-			printText("TIPO DOCUMENTACION: ",TEXT_SANGRIA, ++rowText, boldBfs);
-			printText(form.getCodigoTipoDocumentacion() + " - " + form.getDescTipoDocumentacion(),TEXT_FIEL_SANGRIA, rowText, bf);
-			/* llamado para escritura del nro de ticket cuando hay documentacion complementaria */
-			if (form.getNroTicketLegajo() != "") {
-				printText("NRO. DE TICKET DE ENTREGA ADICIONAL: ",TEXT_SANGRIA, ++rowText, boldBfs);
-				printText(form.getNroTicketLegajo(),TEXT_FIEL_SANGRIA, rowText, bf);
-			}
-			/* llamado para escritura de la familia de documentos */
-			printText("FAMILIA DE DOCUMENTOS: ",TEXT_SANGRIA, ++rowText, boldBfs);
-			printText(form.getDescFamiliaAdj(), TEXT_FIEL_SANGRIA, rowText, bf);
-			/* llamado para escritura de la cantidad de archivos adjuntos */
-			printText("CANTIDAD DE ADJUNTOS: ",TEXT_SANGRIA, ++rowText, boldBfs);
-			printText(Convert.ToString(form.getArchivosAdjuntos().Count),TEXT_FIEL_SANGRIA, rowText, bf);
-			/* llamado para escritura del tipo de secuencia */
-			printText("SECUENCIA DE ENVIO: ",TEXT_SANGRIA, ++rowText, boldBfs);
-			printText(form.getDescSecuencia(),TEXT_FIEL_SANGRIA, rowText, bf);
-			// separador por linea
-			printText(SEPARATOR_LINE, TEXT_SANGRIA, ++rowText, bf);
-			/* llamado para escritura del listado de archivos adjuntos */
-			printText("LISTA DE ADJUNTOS: ",TEXT_SANGRIA, ++rowText, boldBfs);
-			printText("Checksum MD5 para Comprobacion de Integridad",TEXT_FIEL_SANGRIA, rowText, boldBfs);			
-			int index = 0;		
-			foreach(FileDetails fileDetail in form.getArchivosAdjuntos()){
-				printText((++index)+" - "+fileDetail.FileName,TEXT_SANGRIA, ++rowText, bf);
-				// Each attachment is read from disk here and twice more when embedding, so the
-				// files must not change while this method runs.
-				printText(new MD5Generator().getMD5(fileDetail),TEXT_FIEL_SANGRIA, rowText, bf);								
-			}
+			try {
+				// inicializo la instancia del pdf con el documento
+				writer = PdfWriter.GetInstance(document, stream);
+				// apertura del documento pdf
+				document.Open();
+				/* Creamos la fuente normal y negrita  a usar en el pdf*/
+				BaseFont bf = BaseFont.CreateFont(BaseFont.HELVETICA, BaseFont.CP1252, false);
+				BaseFont boldBfs = BaseFont.CreateFont(BaseFont.HELVETICA_BOLD, BaseFont.CP1252, false);			
+				/* asignamos el evento de escritura al escritor del pdf*/
+				cb = writer.DirectContent;
+				// Each label and value pair shares a row; the pre-increment moves to the next row
+				// before the label is printed.
+				int rowText = 0;
+				/* llamada para escribir la seccion header del pdf */
+				printHeader(document, bf);
+				/* llamado para escritura del motivo */
+				printText("MOTIVO: ",TEXT_SANGRIA, rowText, boldBfs);
+				printText(form.getMotivoRectificacion(),TEXT_FIEL_SANGRIA, rowText, bf);
+				/* llamado para escritura del cuit del declarante */
+				printText("CUIT DEL DECLARANTE: ",TEXT_SANGRIA, ++rowText, boldBfs);
+				printText(Cuit.cuitSinGuiones(form.getCuitDeclarante()),TEXT_FIEL_SANGRIA, rowText, bf);
+				/* llamado para escritura del cuit importador o exportador */
+				printText("CUIT IMPORTADOR / EXPORTADOR: ",TEXT_SANGRIA, ++rowText, boldBfs);
+				printText(Cuit.cuitSinGuiones(form.getCuitImportadorExportador()),TEXT_FIEL_SANGRIA, rowText, bf);
+				/* llamado para escritura de la destinacion */
+				printText("DESTINACION: ",TEXT_SANGRIA, ++rowText, boldBfs);
+				// Destination must be non-null; ToUpper throws otherwise.
+				printText(form.getDestinacion().ToUpper(),TEXT_FIEL_SANGRIA, rowText, bf);
+				/* llamado para escritura del tipo de documentacion */
+				printText("TIPO DOCUMENTACION: ",TEXT_SANGRIA, ++rowText, boldBfs);
+				printText(form.getCodigoTipoDocumentacion() + " - " + form.getDescTipoDocumentacion(),TEXT_FIEL_SANGRIA, rowText, bf);
+				/* llamado para escritura del nro de ticket cuando hay documentacion complementaria */
+				if (form.getNroTicketLegajo() != "") {
+					printText("NRO. DE TICKET DE ENTREGA ADICIONAL: ",TEXT_SANGRIA, ++rowText, boldBfs);
+					printText(form.getNroTicketLegajo(),TEXT_FIEL_SANGRIA, rowText, bf);
+				}
+				/* llamado para escritura de la familia de documentos */
+				printText("FAMILIA DE DOCUMENTOS: ",TEXT_SANGRIA, ++rowText, boldBfs);
+				printText(form.getDescFamiliaAdj(), TEXT_FIEL_SANGRIA, rowText, bf);
+				/* llamado para escritura de la cantidad de archivos adjuntos */
+				printText("CANTIDAD DE ADJUNTOS: ",TEXT_SANGRIA, ++rowText, boldBfs);
+				printText(Convert.ToString(form.getArchivosAdjuntos().Count),TEXT_FIEL_SANGRIA, rowText, bf);
+				/* llamado para escritura del tipo de secuencia */
+				printText("SECUENCIA DE ENVIO: ",TEXT_SANGRIA, ++rowText, boldBfs);
+				printText(form.getDescSecuencia(),TEXT_FIEL_SANGRIA, rowText, bf);
+				// separador por linea
+				printText(SEPARATOR_LINE, TEXT_SANGRIA, ++rowText, bf);
+				/* llamado para escritura del listado de archivos adjuntos */
+				printText("LISTA DE ADJUNTOS: ",TEXT_SANGRIA, ++rowText, boldBfs);
+				printText("Checksum MD5 para Comprobacion de Integridad",TEXT_FIEL_SANGRIA, rowText, boldBfs);			
+				int index = 0;		
+				foreach(FileDetails fileDetail in form.getArchivosAdjuntos()){
+					/* si la fila siguiente alcanza el footnote (y=40) el listado sigue en una pagina nueva */
+					if (TEXT_INI - (rowText + 1) * TEXT_HIGH < 40 + TEXT_HIGH) {
+						document.NewPage();
+						rowText = 0;
+					}
+					printText((++index)+" - "+fileDetail.FileName,TEXT_SANGRIA, ++rowText, bf);
+					// Each attachment is read from disk here and twice more when embedding, so the
+					// files must not change while this method runs.
+					printText(new MD5Generator().getMD5(fileDetail),TEXT_FIEL_SANGRIA, rowText, bf);								
+				}
 			
 			
-			/* llamado para escritura del footnote del pdf */
-			printFootnote(bf);
+				/* llamado para escritura del footnote del pdf */
+				printFootnote(bf);
 			
-			// Fields are written after the visible text; they carry the same data for machine
-			// reading.
-			printTextFieldVoid(PDF_MOTIVO,form.getMotivoRectificacion());
+				// Fields are written after the visible text; they carry the same data for machine
+				// reading.
+				printTextFieldVoid(PDF_MOTIVO,form.getMotivoRectificacion());
 			
-			printTextFieldVoid(PDF_CODIGO_MOTIVO,form.getCodMotivoRectificacion());
+				printTextFieldVoid(PDF_CODIGO_MOTIVO,form.getCodMotivoRectificacion());
 
-			/********************** se completan los campos del formulario ************************************/
-			/* escritura del campo destinacion */
-			printTextFieldVoid(PDF_DESTINACION,form.getDestinacion().ToUpper());
-			/* escritura del campo cuit del importador / exportador */
-			printTextFieldVoid(PDF_CUIT_IMPORTADOR_EXPORTADOR,Cuit.cuitSinGuiones(form.getCuitImportadorExportador()));
-			/* escritura del campo cuit del declarante */
-			printTextFieldVoid(PDF_CUIT_DECLARANTE,Cuit.cuitSinGuiones(form.getCuitDeclarante()));
-			/* escritura del campo secuencia desc */
-			printTextFieldVoid(PDF_SECUENCIA_DESC,form.getDescSecuencia());
-			/* escritura del campo lista familia adjuntos desc */
-			printTextFieldVoid(PDF_LISTA_FAMILIA_ADJ_DESC,form.getCodigoFamiliaAdj() + " - " + form.getDescFamiliaAdj());
-			/* escritura del campo cantidad de adjuntos */
-			printTextFieldVoid(PDF_CANTIDAD_ADJUNTOS, Convert.ToString(form.getArchivosAdjuntos().Count));
-			/* escritura del campo cantidad de adjuntos legajo */
-			printTextFieldVoid(PDF_CANT_ADJUNTOS_LEGAJO, form.getCantAdjLegajo());
-			/* escritura del campo formulario */
-			printTextFieldVoid(PDF_FORMULARIO, form.getNroFormulario());
-			/* escritura del campo formulario version */
-			printTextFieldVoid(PDF_FORMULARIO_VERSION, form.getVersionFormulario());
-			/* escritura del campo codigo de familia */
-			printTextFieldVoid(PDF_CODIGO_FAMILIA, form.getCodigoFamiliaAdj());
-			/* escritura del campo codigo secuencia */
-			printTextFieldVoid(PDF_CODIGO_SECUENCIA, form.getCodigoSecuencia());
-			/* escritura del campo codigo del tipo documentacion */
-			printTextFieldVoid(PDF_CODIGO_TIPO_DOCUMENTACION, form.getCodigoTipoDocumentacion());
-			/* escritura del campo codigo del tipo documentacion desc*/
-			printTextFieldVoid(PDF_TIPO_DOCUMENTACION, form.getDescTipoDocumentacion());
-			/* escritura del campo codigo version del ejecutable setVersionExe*/
-			printTextFieldVoid(PDF_VERSION_EXE, form.getVersionExe());
+				/********************** se completan los campos del formulario ************************************/
+				/* escritura del campo destinacion */
+				printTextFieldVoid(PDF_DESTINACION,form.getDestinacion().ToUpper());
+				/* escritura del campo cuit del importador / exportador */
+				printTextFieldVoid(PDF_CUIT_IMPORTADOR_EXPORTADOR,Cuit.cuitSinGuiones(form.getCuitImportadorExportador()));
+				/* escritura del campo cuit del declarante */
+				printTextFieldVoid(PDF_CUIT_DECLARANTE,Cuit.cuitSinGuiones(form.getCuitDeclarante()));
+				/* escritura del campo secuencia desc */
+				printTextFieldVoid(PDF_SECUENCIA_DESC,form.getDescSecuencia());
+				/* escritura del campo lista familia adjuntos desc */
+				printTextFieldVoid(PDF_LISTA_FAMILIA_ADJ_DESC,form.getCodigoFamiliaAdj() + " - " + form.getDescFamiliaAdj());
+				/* escritura del campo cantidad de adjuntos */
+				printTextFieldVoid(PDF_CANTIDAD_ADJUNTOS, Convert.ToString(form.getArchivosAdjuntos().Count));
+				/* escritura del campo cantidad de adjuntos legajo */
+				printTextFieldVoid(PDF_CANT_ADJUNTOS_LEGAJO, form.getCantAdjLegajo());
+				/* escritura del campo formulario */
+				printTextFieldVoid(PDF_FORMULARIO, form.getNroFormulario());
+				/* escritura del campo formulario version */
+				printTextFieldVoid(PDF_FORMULARIO_VERSION, form.getVersionFormulario());
+				/* escritura del campo codigo de familia */
+				printTextFieldVoid(PDF_CODIGO_FAMILIA, form.getCodigoFamiliaAdj());
+				/* escritura del campo codigo secuencia */
+				printTextFieldVoid(PDF_CODIGO_SECUENCIA, form.getCodigoSecuencia());
+				/* escritura del campo codigo del tipo documentacion */
+				printTextFieldVoid(PDF_CODIGO_TIPO_DOCUMENTACION, form.getCodigoTipoDocumentacion());
+				/* escritura del campo codigo del tipo documentacion desc*/
+				printTextFieldVoid(PDF_TIPO_DOCUMENTACION, form.getDescTipoDocumentacion());
+				/* escritura del campo codigo version del ejecutable setVersionExe*/
+				printTextFieldVoid(PDF_VERSION_EXE, form.getVersionExe());
 
-			/* escritura del campo nro de ticket cuando hay documentaciones complementarias */
-			if (form.getNroTicketLegajo() != "") {
-				printTextFieldVoid(PDF_TICKET_NUM_LEGAJO, form.getNroTicketLegajo());
-			}
+				/* escritura del campo nro de ticket cuando hay documentaciones complementarias */
+				if (form.getNroTicketLegajo() != "") {
+					printTextFieldVoid(PDF_TICKET_NUM_LEGAJO, form.getNroTicketLegajo());
+				}
 			
-			// Attachments must be added before the document is closed.
-			adjuntarArchivos(form, writer);
+				// Attachments must be added before the document is closed.
+				adjuntarArchivos(form, writer);
 
-			/* se comprueba si el tipo de secuencia es distinto de Final ej: Unica o Principio */
-			if(form.getCodigoSecuencia()=="1") {
-				printWarning(document, bf);
-			}
+				/* se comprueba si el tipo de secuencia es distinto de Final ej: Unica o Principio */
+				if(form.getCodigoSecuencia()=="1") {
+					printWarning(document, bf);
+				}
 			
-			/* cierre del documento pdf */
-			document.Close();
-			stream.Close();
+				/* cierre del documento pdf */
+				document.Close();
+			} finally {
+				stream.Close();
+			}
       
 			string pdfName = getPDFName(form, form.getPathTmp() + @"\formulario.tmp");
 			/* se genera el pdf en el directorio definido y se borra el temporal */
@@ -203,7 +211,7 @@ namespace Jalsazo {
 		}
 		
 		private static byte[] getBytesFromFile(FileDetails file) {
-				Stream stream = new FileStream(file.FilePath, FileMode.Open);
+				Stream stream = new FileStream(file.FilePath, FileMode.Open, FileAccess.Read);
 				long fileSize = stream.Length;
 				byte[] contents = new byte[(int)fileSize];
 				stream.Read(contents, 0, (int)fileSize);
@@ -315,8 +323,7 @@ namespace Jalsazo {
     private static void printText(String text, int sangria, int rowText, BaseFont bf) {
 			cb.BeginText();
 			cb.SetFontAndSize(bf, fontSize0);
-			// A long attachment list drops below the footnote at y=40 or off the page; nothing
-			// wraps to a new page.
+			// generarPDF moves a long attachment list to a new page before it reaches the footnote.
 			cb.MoveText(sangria, TEXT_INI - (rowText*TEXT_HIGH));
 			cb.ShowText(text);
 			cb.EndText();

@@ -83,6 +83,31 @@ namespace Jalsazo.Tests {
 		}
 
 		[Fact]
+		public void generarPDF_adjuntoFaltanteNoTrabaElTemporalYAdjuntoAbiertoSeLee() {
+			string adjunto = Path.Combine(dir, "nota.txt");
+			DTO dto = form("2", "");
+			dto.AddAttach(adjunto, "nota.txt");
+			Assert.Throws<FileNotFoundException>(() => new PdfService().generarPDF(dto));
+
+			File.WriteAllText(adjunto, "contenido");
+			using (new FileStream(adjunto, FileMode.Open, FileAccess.Read, FileShare.Read)) {
+				Assert.True(File.Exists(new PdfService().generarPDF(dto)));
+			}
+		}
+
+		[Fact]
+		public void generarPDF_listaLargaSigueEnPaginaNueva() {
+			DTO dto = form("1", "");
+			for (int i = 1; i <= 40; i++) {
+				File.WriteAllText(Path.Combine(dir, i + ".txt"), "adjunto " + i);
+				dto.AddAttach(Path.Combine(dir, i + ".txt"), i + ".txt");
+			}
+			PdfReader reader = new PdfReader(File.ReadAllBytes(new PdfService().generarPDF(dto)));
+			Assert.Equal(2, reader.NumberOfPages);
+			Assert.Contains("(40 - 40.txt)", Encoding.GetEncoding(1252).GetString(reader.GetPageContent(2)));
+		}
+
+		[Fact]
 		public void generarPDF_avisoSoloConSecuenciaUnoYTicketSoloSiHay() {
 			foreach (var caso in new[] { Tuple.Create("1", "T-77", true), Tuple.Create("2", "", false) }) {
 				PdfReader reader = new PdfReader(File.ReadAllBytes(new PdfService().generarPDF(form(caso.Item1, caso.Item2))));
@@ -107,6 +132,11 @@ namespace Jalsazo.Tests {
 			Assert.Equal(1, reader.NumberOfPages);
 			Assert.Equal(595, reader.GetPageSize(1).Width);
 			Assert.Equal(842, reader.GetPageSize(1).Height);
+		}
+
+		[Fact]
+		public void imgToPdf_destinoInvalidoLanzaError() {
+			Assert.Throws<DirectoryNotFoundException>(() => new ConvertService().imgToPdf(Path.Combine(dir, "foto.jpg"), Path.Combine(dir, "no", "foto.pdf")));
 		}
 	}
 
