@@ -13,12 +13,9 @@ namespace Jalsazo {
 		 * Convierte una imagen a pdf
 		 */
         public void imgToPdf(String source, String destiny) {
-            // 595 by 842 points is A4 at 72 points per inch.
-            Rectangle PSIZE = new Rectangle(595, 842);
-            Document documentPdf = new Document(PSIZE, 0, 0, 0, 0);
-            Rectangle _pageSize = documentPdf.PageSize;
-            float width = _pageSize.Width;
-            float height = _pageSize.Height;
+            Document documentPdf = new Document(PageSize.A4, 0, 0, 0, 0);
+            float width = documentPdf.PageSize.Width;
+            float height = documentPdf.PageSize.Height;
 
             try
             {
