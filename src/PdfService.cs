@@ -264,7 +264,7 @@ namespace Jalsazo {
 		*  printWarning : Imprime el aviso en caso de ser ingresada SECUENCIA: Inicio|Intermedia
 		*/
 
-		private static void printWarning(iTextSharp.text.Document paramDocument, BaseFont paramBaseFont){
+		private static void printWarning(iTextSharp.text.Document document, BaseFont bf){
 			/* creacion del cuadro del aviso */
 			PdfPTable table = new iTextSharp.text.pdf.PdfPTable (1);  
 			table.TotalWidth = 500f;
@@ -280,7 +280,7 @@ namespace Jalsazo {
 			string alertMessage = "Recuerde que si en la última transmisión de esta destinación no indica SECUENCIA DE ENVÍO: FINAL,  estas \n imágenes no podrán alcanzar el estado DIGI en el SIM y será inhabilitado para registrar declaraciones aduaneras.";
 			// The line break is removed so justification is not cut at a fixed point.
 			alertMessage = alertMessage.Replace("\n","");
-			Paragraph alertBody = new iTextSharp.text.Paragraph (alertMessage,new iTextSharp.text.Font(paramBaseFont, fontSize0));
+			Paragraph alertBody = new iTextSharp.text.Paragraph (alertMessage,new iTextSharp.text.Font(bf, fontSize0));
 				alertBody.Alignment = Element.ALIGN_JUSTIFIED;
 			PdfPCell cell1 = new iTextSharp.text.pdf.PdfPCell (alertBody);
 			cell1.Border = PdfPCell.NO_BORDER;
@@ -297,8 +297,8 @@ namespace Jalsazo {
 			table.AddCell (nested);
 			// The blank lines push the warning box below the absolutely placed text, since flowing
 			// content does not see it.
-			paramDocument.Add (new iTextSharp.text.Paragraph ("\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n"));
-    	paramDocument.Add(table);	
+			document.Add (new iTextSharp.text.Paragraph ("\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n\n"));
+    	document.Add(table);	
 	}
 		/*
 		 *  printFootnote: Imprime la leyenda inferior del formulario
