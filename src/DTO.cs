@@ -144,15 +144,12 @@ namespace Jalsazo {
 		/// description agree.
 		/// </summary>
 		public void setDescFamiliaAdj(int familiaAdjDesc) {
-			string desc;
 			switch(familiaAdjDesc){
 				case 1: this.descFamiliaAdj = "OM - Declaracion y Sobre Contenedor"; break;
 				case 2: this.descFamiliaAdj = "FACTURA COMERCIAL / FORMULARIO DE VALOR"; break;
 				case 3: this.descFamiliaAdj = "CONOCIMIENTO DE EMBARQUE"; break;
 				case 4: this.descFamiliaAdj = "CERTIFICADOS DE ORIGEN"; break;
-				case 5: 
-					desc = "3ros. ORGANISMOS y demas documentos" +" + "+ "OTROS";
-					this.descFamiliaAdj = desc; break;
+				case 5: this.descFamiliaAdj = "3ros. ORGANISMOS y demas documentos + OTROS"; break;
 			}
 
 		}
