@@ -255,7 +255,7 @@ namespace Jalsazo {
 			cb.EndText();
 			cb.BeginText();
 			cb.SetFontAndSize(bf, fontSize0);
-			cb.MoveText(34, 710);
+			cb.MoveText(TEXT_SANGRIA, 710);
 			cb.ShowText(SEPARATOR_LINE);
 			cb.EndText();
 		}
@@ -307,12 +307,12 @@ namespace Jalsazo {
 			cb.BeginText();
 			cb.SetFontAndSize(bf, fontSize0);
 			// Fixed near the page bottom, independent of how many attachment rows were printed.
-			cb.MoveText(34, 40);
+			cb.MoveText(TEXT_SANGRIA, 40);
 			cb.ShowText(SEPARATOR_LINE);
 			cb.EndText();
 			cb.BeginText();
 			cb.SetFontAndSize(bf, fontSize0);
-			cb.MoveText(34, 20);
+			cb.MoveText(TEXT_SANGRIA, 20);
 			cb.ShowText("Declaro que el contenido de los documentos adjuntos fue visto por mí y se trata de los documentos que deseo remitir.");
 			cb.EndText();
 		}
